@@ -272,6 +272,9 @@ public class GameSceneEntryPoint : BaseEntryPoint
         Level = 0;
         Score = 0;
         isContinue = false;
+        // A restart from the pause menu drops the running countdown and any ball in flight.
+        PanelTimerBar.HideMe();
+        ThePitcher.ResetBall(0);
     	// The batter is first reset to data entry 0; ResetGame replaces it with the stage's own
     	// batter.
     	TheBatter.Reset(BatterData.GetData(0).TextureName);

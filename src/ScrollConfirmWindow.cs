@@ -33,6 +33,19 @@ public class ScrollConfirmWindow : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The Confirm form titled with the app name; OK runs inOk and Cancel runs inCancel (either may be null).
+	/// </summary>
+	public static void ShowWithMsg(string inMessage, System.Action inOk, System.Action inCancel)
+	{
+		ShowMessage(SyreVik.Localization.WelviraLocalization.Localize("APP_NAME"), inMessage, (bool inIsOK) =>
+		{
+			System.Action tmpAction = inIsOK ? inOk : inCancel;
+			if (tmpAction != null)
+				tmpAction();
+		});
+	}
+
+	/// <summary>
 	/// Loads the prefab from Resources each time, so every call makes a new window under the centre
 	/// anchor.
 	/// </summary>

@@ -1,0 +1,54 @@
+using System;
+
+namespace SyreVik.Framework
+{
+    /// <summary>
+    /// Announces that an object's data changed (e.g. UserManager's user data) to whoever listens.
+    /// </summary>
+    public class ObjectEventControl
+    {
+        private static ObjectEventControl mInstance;
+
+        /// <summary>
+        /// Raised with the object whose data changed and the data.
+        /// </summary>
+        public event Action<object, object> OnUpdataEvent;
+
+        /// <summary>
+        /// The single instance.
+        /// </summary>
+        public static ObjectEventControl Instance
+        {
+            get
+            {
+                if (mInstance == null)
+                {
+                    mInstance = new ObjectEventControl();
+                }
+                return mInstance;
+            }
+        }
+
+        /// <summary>
+        /// Raises OnUpdataEvent. Handlers of destroyed objects (panels of a scene left behind)
+        /// are dropped instead of called.
+        /// </summary>
+        public void FireDataUpdateEvent(object inSender, object inData)
+        {
+            if (OnUpdataEvent == null)
+            {
+                return;
+            }
+            foreach (Action<object, object> handler in OnUpdataEvent.GetInvocationList())
+            {
+                UnityEngine.Object owner = handler.Target as UnityEngine.Object;
+                if (!ReferenceEquals(owner, null) && owner == null)
+                {
+                    OnUpdataEvent -= handler;
+                    continue;
+                }
+                handler(inSender, inData);
+            }
+        }
+    }
+}

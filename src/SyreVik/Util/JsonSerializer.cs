@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Reflection;
+using SimpleJson;
+
+namespace SyreVik.Util
+{
+    /// <summary>
+    /// Fills objects from parsed JSON: a JSON object's keys set the public fields and properties
+    /// of the same names, with numbers, strings, nested objects and lists converted.
+    /// </summary>
+    public class JsonSerializer
+    {
+        /// <summary>
+        /// The shared serializer.
+        /// </summary>
+        public static JsonSerializer s_JsonSerializer = new JsonSerializer();
+
+        /// <summary>
+        /// A new T filled from inJson (left as made when inJson is null).
+        /// </summary>
+        public T Deserialize<T>(JsonObject inJson) where T : new()
+        {
+            return (T)ConvertValue(inJson ?? new JsonObject(), typeof(T));
+        }
+
+        private object ConvertValue(object inValue, Type inType)
+        {
+            if (inValue == null)
+            {
+                return inType.IsValueType ? Activator.CreateInstance(inType) : null;
+            }
+            JsonObject jsonObject = inValue as JsonObject;
+            if (jsonObject != null)
+            {
+                object result = Activator.CreateInstance(inType);
+                foreach (FieldInfo field in inType.GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    object value;
+                    if (jsonObject.TryGetValue(field.Name, out value))
+                    {
+                        field.SetValue(result, ConvertValue(value, field.FieldType));
+                    }
+                }
+                foreach (PropertyInfo property in inType.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    object value;
+                    if (property.CanWrite && jsonObject.TryGetValue(property.Name, out value))
+                    {
+                        property.SetValue(result, ConvertValue(value, property.PropertyType));
+                    }
+                }
+                return result;
+            }
+            JsonArray jsonArray = inValue as JsonArray;
+            if (jsonArray != null)
+            {
+                // A List<T> field: each element converted to T.
+                IList list = (IList)Activator.CreateInstance(inType);
+                Type elementType = inType.GetGenericArguments()[0];
+                foreach (object element in jsonArray)
+                {
+                    list.Add(ConvertValue(element, elementType));
+                }
+                return list;
+            }
+            if (inType == typeof(string))
+            {
+                return Convert.ToString(inValue, CultureInfo.InvariantCulture);
+            }
+            if (inType.IsEnum)
+            {
+                return Enum.Parse(inType, inValue.ToString(), true);
+            }
+            return Convert.ChangeType(inValue, inType, CultureInfo.InvariantCulture);
+        }
+    }
+}

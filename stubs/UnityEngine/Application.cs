@@ -1,0 +1,23 @@
+// Stand-in for Unity's Application: scene loading at the end of the frame and quitting, both
+// carried out by EngineHost.
+namespace UnityEngine
+{
+    public static class Application
+    {
+        internal static string mPendingLevel;
+
+        internal static string loadedLevelName;
+
+        internal static int loadedLevel;
+
+        public static void LoadLevel(string name)
+        {
+            mPendingLevel = name;
+        }
+
+        public static void Quit()
+        {
+            EngineHost.QuitRequested = true;
+        }
+    }
+}
