@@ -272,9 +272,11 @@ public class GameSceneEntryPoint : BaseEntryPoint
         Level = 0;
         Score = 0;
         isContinue = false;
-        // A restart from the pause menu drops the running countdown and any ball in flight.
+        // A restart from the pause menu drops the running countdown and any ball in flight, and
+        // the HUD shows the score back at 0.
         PanelTimerBar.HideMe();
         ThePitcher.ResetBall(0);
+        GameManager.Instance.SendMessage("ScoreUpdated", Score);
     	// The batter is first reset to data entry 0; ResetGame replaces it with the stage's own
     	// batter.
     	TheBatter.Reset(BatterData.GetData(0).TextureName);

@@ -24,8 +24,9 @@ public class PanelFight : UIBasePanel
         {
         }, (time, totalTime) =>
         {
-            // The {0:0} format rounds the remaining seconds, so 4.6 seconds left reads 5.
-            UICommon.SetLabel(CountDown, string.Format("{0:0}", (totalTime - time)));
+            // The {0:0} format rounds the remaining seconds, so 4.6 seconds left reads 5; the last
+            // tick, a little past the total, reads 0 (not .NET's "-0").
+            UICommon.SetLabel(CountDown, string.Format("{0:0}", Mathf.Max(0f, totalTime - time)));
         });
         mFightAnimation = (PanelFightAnimation)GameManager.GetFramework<UIManager>().ShowPanel("Game/PanelFightAnimation", "AnchorCenter");
     }

@@ -97,10 +97,12 @@ namespace SyreVik.Ranking
 
 		private void RegisterBackButton()
 		{
-			// The back button goes to the next page, the same as a tap.
+			// The back button goes to the next page, the same as a tap. A listener takes one press,
+			// so it is added again while the panel stays open.
 			AndroidBackButtonManager.Instance.AddListener( this.gameObject, () => {
 				
 				OnClick();
+				if (IsShow()) { RegisterBackButton(); }
 			});
 		}
 	}//----- end of class
