@@ -10,20 +10,11 @@ using Xunit;
 
 namespace Tests
 {
-    public class FlowTests : GameTestBase, IDisposable
+    public class FlowTests : GameTestBase
     {
-        private readonly StringWriter mLog = new StringWriter();
-
         public FlowTests()
         {
-            EngineHost.Log = mLog;
             UnityEngine.Random.InitState(3);
-        }
-
-        void IDisposable.Dispose()
-        {
-            EngineHost.Log = Console.Error;
-            Dispose();
         }
 
         /// <summary>The game scene after the tutorial, with the first stage's timer running.</summary>

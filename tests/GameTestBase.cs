@@ -15,9 +15,13 @@ namespace Tests
     {
         private static readonly GameServer.RankingServer sServer = StartServer();
 
+        /// <summary>What the game logged during the test.</summary>
+        protected readonly StringWriter mLog = new StringWriter();
+
         protected GameTestBase()
         {
             EngineHost.Reset();
+            EngineHost.Log = mLog;
             Example.Scenes.Register();
             SyreVik.Framework.WWWManager.ServerAddress = sServer.Address;
         }
@@ -29,9 +33,10 @@ namespace Tests
             return server;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             EngineHost.Reset();
+            EngineHost.Log = Console.Error;
         }
 
         /// <summary>Runs the commands and returns what they printed.</summary>

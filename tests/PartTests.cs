@@ -7,22 +7,13 @@ using Xunit;
 
 namespace Tests
 {
-    public class PartTests : GameTestBase, System.IDisposable
+    public class PartTests : GameTestBase
     {
-        private readonly StringWriter mLog = new StringWriter();
-
         public PartTests()
         {
-            EngineHost.Log = mLog;
             GameObject camera = new GameObject("tk2dCamera");
             camera.transform.position = new Vector3(0, 0, -10);
             camera.AddComponent<Camera>().orthographic = true;
-        }
-
-        void System.IDisposable.Dispose()
-        {
-            EngineHost.Log = System.Console.Error;
-            Dispose();
         }
 
         private static UIManager UI

@@ -15,21 +15,18 @@ using Xunit;
 
 namespace Tests
 {
-    public class RankingTests : GameTestBase, IDisposable
+    public class RankingTests : GameTestBase
     {
         private static readonly HttpClient sHttp = new HttpClient();
-        private readonly StringWriter mLog = new StringWriter();
 
         public RankingTests()
         {
             SignOut();
-            EngineHost.Log = mLog;
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             SignOut();
-            EngineHost.Log = Console.Error;
             base.Dispose();
         }
 

@@ -56,24 +56,14 @@ namespace Tests
         [Fact]
         public void AGameSceneLoadedAgainHandlesEachEventOnce()
         {
-            StringWriter log = new StringWriter();
-            TextWriter old = EngineHost.Log;
-            EngineHost.Log = log;
-            try
-            {
-                EngineHost.LoadScene("GameScene");
-                EngineHost.LoadScene("GameScene");
-                EngineHost.Run(1);
-                GameManager.Instance.SendMessage("PitchEnd", new PitchResult { IsStrike = false });
-                EntryPointHelper.SendEvent(EntryEvent.UI_GO_NEXT_SCENE, "ResultScene");
-                EngineHost.Run(2);
-            }
-            finally
-            {
-                EngineHost.Log = old;
-            }
-            Assert.Single(Regex.Matches(log.ToString(), "PitchGameManager.OnGameEventPitchEnd"));
-            Assert.DoesNotContain("[Error]", log.ToString());
+            EngineHost.LoadScene("GameScene");
+            EngineHost.LoadScene("GameScene");
+            EngineHost.Run(1);
+            GameManager.Instance.SendMessage("PitchEnd", new PitchResult { IsStrike = false });
+            EntryPointHelper.SendEvent(EntryEvent.UI_GO_NEXT_SCENE, "ResultScene");
+            EngineHost.Run(2);
+            Assert.Single(Regex.Matches(mLog.ToString(), "PitchGameManager.OnGameEventPitchEnd"));
+            Assert.DoesNotContain("[Error]", mLog.ToString());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<ResultSceneEntryPoint>());
         }
 
@@ -110,10 +100,7 @@ namespace Tests
         [Fact]
         public void StageListGivesNullForAnUnknownOrMissingIndexAndThrowsOnARepeatedOne()
         {
-            StringWriter log = new StringWriter();
-            TextWriter old = EngineHost.Log;
             string resources = EngineHost.ResourcesPath;
-            EngineHost.Log = log;
             try
             {
                 EngineHost.ResourcesPath = Tables("StageList", "Index\tEnemy\n0\tRookie\n2\tAce\n");
@@ -128,11 +115,10 @@ namespace Tests
                 EngineHost.ResourcesPath = Tables();
                 ForgetTables();
                 Assert.Null(StageDataLoader.GetStageData(0));
-                Assert.Contains("[Warning] Tables/StageList not found", log.ToString());
+                Assert.Contains("[Warning] Tables/StageList not found", mLog.ToString());
             }
             finally
             {
-                EngineHost.Log = old;
                 EngineHost.ResourcesPath = resources;
                 ForgetTables();
                 Directory.Delete(mTemp, true);
