@@ -68,7 +68,7 @@ namespace Example
             return 0;
         }
 
-        /// <summary>Runs one command line, then a few frames.</summary>
+        /// <summary>Runs one command line; one that acts on the game is followed by a few frames.</summary>
         public static void Run(string line)
         {
             int space = line.IndexOf(' ');

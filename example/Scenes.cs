@@ -77,7 +77,6 @@ namespace Example
             Batter batter = batterObj.AddComponent<Batter>();
             batter.TheAnimator = batterObj.AddComponent<Animator>();
             batter.TheRenderer = batterObj.AddComponent<MeshRenderer>();
-            batter.TheRenderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
 
             CatchPoint catchPoint = Child("CatchPoint", parent, zoneCenter).AddComponent<CatchPoint>();
             catchPoint.Glove = Child("Glove", catchPoint.transform, zoneCenter + new Vector3(0, -30, 0)).transform;

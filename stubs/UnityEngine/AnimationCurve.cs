@@ -3,33 +3,33 @@ namespace UnityEngine
 {
     public class AnimationCurve
     {
-        public Keyframe[] keys { get; set; }
+        private readonly Keyframe[] mKeys;
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
+            mKeys = keys;
         }
 
         public float Evaluate(float time)
         {
-            if (keys.Length == 0)
+            if (mKeys.Length == 0)
             {
                 return 0f;
             }
-            if (time <= keys[0].time)
+            if (time <= mKeys[0].time)
             {
-                return keys[0].value;
+                return mKeys[0].value;
             }
-            for (int i = 1; i < keys.Length; i++)
+            for (int i = 1; i < mKeys.Length; i++)
             {
-                if (time <= keys[i].time)
+                if (time <= mKeys[i].time)
                 {
-                    Keyframe a = keys[i - 1];
-                    Keyframe b = keys[i];
+                    Keyframe a = mKeys[i - 1];
+                    Keyframe b = mKeys[i];
                     return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
                 }
             }
-            return keys[keys.Length - 1].value;
+            return mKeys[mKeys.Length - 1].value;
         }
     }
 }

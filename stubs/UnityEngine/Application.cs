@@ -6,10 +6,6 @@ namespace UnityEngine
     {
         internal static string mPendingLevel;
 
-        internal static string loadedLevelName;
-
-        internal static int loadedLevel;
-
         public static void LoadLevel(string name)
         {
             mPendingLevel = name;

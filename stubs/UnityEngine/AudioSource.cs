@@ -1,6 +1,5 @@
 // Stand-in for Unity's AudioSource: no sound is output; Play and PlayOneShot report the clip's
-// name through EngineHost.SoundPlayed. A looping clip plays until Stop; any other ends with the
-// frame it started in.
+// name through EngineHost.SoundPlayed.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -11,8 +10,6 @@ namespace UnityEngine
         private bool mLoop;
         [SerializeField]
         private float mVolume = 1f;
-        private bool mPlaying;
-        private int mPlayFrame;
 
         public AudioClip clip
         {
@@ -32,33 +29,17 @@ namespace UnityEngine
             set { mVolume = value; }
         }
 
-        public bool isPlaying
-        {
-            get { return mPlaying && (mLoop || mPlayFrame == Time.frameCount); }
-        }
-
         public void Play()
         {
-            if (mClip == null)
-            {
-                return;
-            }
-            mPlaying = true;
-            mPlayFrame = Time.frameCount;
-            EngineHost.RaiseSoundPlayed(mClip.name);
+            PlayOneShot(mClip);
         }
 
         public void Stop()
         {
-            mPlaying = false;
+            // Nothing is output, so nothing goes on playing.
         }
 
         public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip != null)
             {

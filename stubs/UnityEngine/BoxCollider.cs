@@ -1,4 +1,4 @@
-// Stand-in for Unity's BoxCollider: size and centre only (no physics).
+// Stand-in for Unity's BoxCollider: its size only (no physics).
 namespace UnityEngine
 {
     public class BoxCollider : Component
@@ -7,8 +7,6 @@ namespace UnityEngine
         private bool mEnabled = true;
         [SerializeField]
         private Vector3 mSize = Vector3.one;
-        [SerializeField]
-        private Vector3 mCenter;
 
         public bool enabled
         {
@@ -20,12 +18,6 @@ namespace UnityEngine
         {
             get { return mSize; }
             set { mSize = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return mCenter; }
-            set { mCenter = value; }
         }
     }
 }

@@ -8,19 +8,11 @@ namespace UnityEngine
     {
         [SerializeField]
         private bool mOrthographic = true;
-        [SerializeField]
-        private float mOrthographicSize = 480f;
 
         public bool orthographic
         {
             get { return mOrthographic; }
             set { mOrthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return mOrthographicSize; }
-            set { mOrthographicSize = value; }
         }
 
         public static Camera[] allCameras

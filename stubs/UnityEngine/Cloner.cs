@@ -92,7 +92,7 @@ namespace UnityEngine
         }
 
         /// <summary>Fields Unity would serialize: public or [SerializeField], instance, writable, not delegates.</summary>
-        internal static List<FieldInfo> SerializedFields(Type type)
+        private static List<FieldInfo> SerializedFields(Type type)
         {
             if (sFields.TryGetValue(type, out List<FieldInfo> fields))
             {

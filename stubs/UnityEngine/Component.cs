@@ -26,11 +26,6 @@ namespace UnityEngine
             return mGameObject.GetComponent<T>();
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return mGameObject.GetComponentsInChildren<T>();
-        }
-
         public void SendMessage(string methodName)
         {
             mGameObject.SendMessage(methodName);

@@ -1,20 +1,19 @@
 // Stand-in for Unity's Coroutine: runs an IEnumerator over frames for a MonoBehaviour. Yielding
-// null waits a frame, WaitForSeconds scaled time, an IEnumerator runs nested first, a Coroutine
-// or a WWW waits until done.
+// null waits a frame, WaitForSeconds scaled time, an IEnumerator runs nested first, a WWW waits
+// until done.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
-        internal readonly MonoBehaviour mOwner;
+        private readonly MonoBehaviour mOwner;
         internal bool mDone;
         private readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
         private int mResumeFrame;
         private double mResumeTime;
-        private Coroutine mWaitCoroutine;
         private WWW mWaitWww;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -28,14 +27,12 @@ namespace UnityEngine
             get
             {
                 return Time.frameCount >= mResumeFrame && Time.mTime + 1e-6 >= mResumeTime
-                    && (mWaitCoroutine == null || mWaitCoroutine.mDone)
                     && (mWaitWww == null || mWaitWww.WaitDone());
             }
         }
 
         internal void Resume()
         {
-            mWaitCoroutine = null;
             mWaitWww = null;
             while (!mDone)
             {
@@ -68,7 +65,6 @@ namespace UnityEngine
                 }
                 mResumeFrame = Time.frameCount + 1;
                 mResumeTime = current is WaitForSeconds wait ? Time.mTime + wait.mSeconds : 0;
-                mWaitCoroutine = current as Coroutine;
                 mWaitWww = current as WWW;
                 return;
             }

@@ -18,11 +18,6 @@ namespace UnityEngine
             EngineHost.Log.WriteLine("[Error] " + Text(message));
         }
 
-        public static void LogException(System.Exception exception)
-        {
-            EngineHost.Log.WriteLine("[Error] " + exception);
-        }
-
         private static string Text(object message)
         {
             return message == null ? "Null" : message.ToString();

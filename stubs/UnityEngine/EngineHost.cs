@@ -18,11 +18,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
-        public static int FrameCount
-        {
-            get { return Time.frameCount; }
-        }
-
         public static event Action<string> SoundPlayed;
 
         internal static void RaiseSoundPlayed(string clipName)
@@ -85,13 +80,8 @@ namespace UnityEngine
                     Lifecycle.DestroyNow(go);
                 }
             }
-            Application.loadedLevelName = name;
-            Application.loadedLevel = sSceneNames.IndexOf(name);
             build();
-            foreach (MonoBehaviour b in LiveScripts())
-            {
-                Messages.Call(b, "OnLevelWasLoaded", Application.loadedLevel);
-            }
+            SendToAll("OnLevelWasLoaded", sSceneNames.IndexOf(name));
         }
 
         /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, OnGUI, destroys, scene load.</summary>
@@ -213,9 +203,14 @@ namespace UnityEngine
 
         public static void SendApplicationPause(bool paused)
         {
+            SendToAll("OnApplicationPause", paused);
+        }
+
+        private static void SendToAll(string method, object arg)
+        {
             foreach (MonoBehaviour b in LiveScripts())
             {
-                Messages.Call(b, "OnApplicationPause", paused);
+                Messages.Call(b, method, arg);
             }
         }
 
@@ -242,8 +237,6 @@ namespace UnityEngine
             sScenes.Clear();
             sSceneNames.Clear();
             Application.mPendingLevel = null;
-            Application.loadedLevelName = null;
-            Application.loadedLevel = 0;
             Input.mTouching = false;
             Input.mBackPending = false;
             Input.mBackUp = false;

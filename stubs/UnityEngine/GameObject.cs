@@ -142,11 +142,6 @@ namespace UnityEngine
             Messages.Send(this, methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            Messages.Send(this, methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             Messages.Send(this, methodName, value, options);

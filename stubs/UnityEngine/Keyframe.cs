@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public struct Keyframe
     {
-        public float time { get; set; }
-        public float value { get; set; }
+        public float time { get; }
+        public float value { get; }
 
         public Keyframe(float time, float value)
         {

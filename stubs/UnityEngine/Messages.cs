@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<(Type, string), MethodInfo> sCache = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static MethodInfo Find(Type type, string name)
+        private static MethodInfo Find(Type type, string name)
         {
             if (sCache.TryGetValue((type, name), out MethodInfo found))
             {

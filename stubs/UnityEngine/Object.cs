@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.Object: base of every engine object. A destroyed object
 // compares equal to null; Destroy takes effect at the end of the frame.
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -15,13 +13,12 @@ namespace UnityEngine
             set { mName = value; }
         }
 
+        // As in Unity, a destroyed object equals null and itself, not another destroyed object.
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = IsNull(a);
-            bool bNull = IsNull(b);
-            if (aNull || bNull)
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
             {
-                return aNull && bNull;
+                return IsNull(a) && IsNull(b);
             }
             return ReferenceEquals(a, b);
         }
@@ -82,25 +79,12 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
             foreach (GameObject go in EngineHost.SceneObjects())
             {
-                if (!go.activeInHierarchy)
+                T found = go.activeInHierarchy ? go.GetComponent<T>() : null;
+                if (found != null)
                 {
-                    continue;
-                }
-                if (type.IsInstanceOfType(go))
-                {
-                    return go;
-                }
-                Component c = go.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
+                    return found;
                 }
             }
             return null;

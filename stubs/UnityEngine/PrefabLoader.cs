@@ -131,23 +131,19 @@ namespace UnityEngine
 
         private static object Convert(JsonElement v, Type type, GameObject root)
         {
-            if (v.ValueKind == JsonValueKind.Null)
-            {
-                return null;
-            }
             if (type == typeof(string))
             {
                 return v.GetString();
             }
             if (type.IsEnum)
             {
-                return v.ValueKind == JsonValueKind.Number ? Enum.ToObject(type, v.GetInt32()) : Enum.Parse(type, v.GetString());
+                return Enum.Parse(type, v.GetString());
             }
             if (type.IsPrimitive)
             {
                 return v.ValueKind == JsonValueKind.Number ? System.Convert.ChangeType(v.GetDouble(), type) : v.GetBoolean();
             }
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color) || type == typeof(Rect))
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
             {
                 float[] n = new float[4];
                 int count = 0;
@@ -163,53 +159,32 @@ namespace UnityEngine
                 {
                     return new Vector3(n[0], n[1], n[2]);
                 }
-                if (type == typeof(Color))
-                {
-                    return new Color(n[0], n[1], n[2], count > 3 ? n[3] : 1f);
-                }
-                return new Rect(n[0], n[1], n[2], n[3]);
+                return new Color(n[0], n[1], n[2], count > 3 ? n[3] : 1f);
             }
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                IList list = (IList)Activator.CreateInstance(type);
                 foreach (JsonElement x in v.EnumerateArray())
                 {
-                    list.Add(Convert(x, element, root));
+                    list.Add(Convert(x, type.GetGenericArguments()[0], root));
                 }
-                if (!type.IsArray)
-                {
-                    return list;
-                }
-                Array array = Array.CreateInstance(element, list.Count);
-                list.CopyTo(array, 0);
-                return array;
+                return list;
             }
-            if (typeof(Object).IsAssignableFrom(type) && v.ValueKind == JsonValueKind.String)
+            if (!typeof(Object).IsAssignableFrom(type))
             {
-                string path = v.GetString();
-                GameObject go;
-                if (path.StartsWith("@"))
-                {
-                    Transform t = path.Length == 1 ? root.transform : root.transform.Find(path.Substring(1));
-                    go = t != null ? t.gameObject : throw new InvalidOperationException("Prefab path not found: " + path);
-                }
-                else
-                {
-                    Object asset = Resources.Load(path);
-                    go = asset as GameObject;
-                    if (go == null)
-                    {
-                        return type.IsInstanceOfType(asset) ? asset : null;
-                    }
-                }
-                if (type == typeof(GameObject))
-                {
-                    return go;
-                }
-                return go.GetComponent(type);
+                throw new InvalidOperationException("Prefab value of an unsupported type: " + type);
             }
-            return JsonSerializer.Deserialize(v.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true });
+            string path = v.GetString();
+            if (!path.StartsWith("@"))
+            {
+                return Resources.Load(path, type);
+            }
+            Transform t = path.Length == 1 ? root.transform : root.transform.Find(path.Substring(1));
+            if (t == null)
+            {
+                throw new InvalidOperationException("Prefab path not found: " + path);
+            }
+            return type == typeof(GameObject) ? t.gameObject : t.gameObject.GetComponent(type);
         }
     }
 }

@@ -1,19 +1,11 @@
-// Stand-in for Unity's Rect: a 2D rectangle (position and size).
+// Stand-in for Unity's Rect: a screen rectangle for GUI calls; GUI draws nothing here, so none of
+// it is kept.
 namespace UnityEngine
 {
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 }

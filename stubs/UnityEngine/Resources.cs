@@ -15,28 +15,27 @@ namespace UnityEngine
 
         public static Object Load(string path)
         {
+            return Load(path, typeof(Object));
+        }
+
+        /// <summary>The first asset of that type at the path, trying the extensions in turn.</summary>
+        public static Object Load(string path, Type systemTypeInstance)
+        {
             foreach (string ext in sExtensions)
             {
                 string file = Path.Combine(EngineHost.ResourcesPath, path + ext);
-                if (sCache.TryGetValue(file, out Object cached))
+                if (!sCache.TryGetValue(file, out Object asset) && File.Exists(file))
                 {
-                    return cached;
-                }
-                if (File.Exists(file))
-                {
-                    Object asset = LoadFile(file, ext);
+                    asset = LoadFile(file, ext);
                     asset.name = Path.GetFileName(path);
                     sCache[file] = asset;
+                }
+                if (systemTypeInstance.IsInstanceOfType(asset))
+                {
                     return asset;
                 }
             }
             return null;
-        }
-
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            Object asset = Load(path);
-            return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
         }
 
         private static Object LoadFile(string file, string ext)

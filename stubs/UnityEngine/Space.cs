@@ -1,9 +1,8 @@
-// Stand-in for Unity's Space: the frame Transform.Rotate works in.
+// Stand-in for Unity's Space: the frame Transform.Rotate works in (only the object's own is used).
 namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 }

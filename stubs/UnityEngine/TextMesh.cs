@@ -1,4 +1,4 @@
-// Stand-in for Unity's TextMesh: text, colour and character size; its size (half a character
+// Stand-in for Unity's TextMesh: text and character size; its size (half a character
 // size wide per character of the longest line, one character size high per line) gives the
 // bounds of the Renderer on the same object.
 namespace UnityEngine
@@ -8,20 +8,12 @@ namespace UnityEngine
         [SerializeField]
         private string mText = "";
         [SerializeField]
-        private Color mColor = Color.white;
-        [SerializeField]
         private float mCharacterSize = 1f;
 
         public string text
         {
             get { return mText; }
             set { mText = value; }
-        }
-
-        public Color color
-        {
-            get { return mColor; }
-            set { mColor = value; }
         }
 
         public float characterSize

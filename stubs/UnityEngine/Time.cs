@@ -14,7 +14,10 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime { get; internal set; }
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime
+        {
+            get { return 0.02f; }
+        }
 
         public static float timeScale { get; set; } = 1f;
 
@@ -23,8 +26,8 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = 0.02f;
-            deltaTime = 0.02f * timeScale;
+            unscaledDeltaTime = fixedDeltaTime;
+            deltaTime = fixedDeltaTime * timeScale;
             mTime += deltaTime;
         }
 
@@ -33,7 +36,6 @@ namespace UnityEngine
             mTime = 0;
             deltaTime = 0;
             unscaledDeltaTime = 0;
-            fixedDeltaTime = 0.02f;
             timeScale = 1f;
             frameCount = 0;
         }

@@ -73,11 +73,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get { return mParent == null ? this : mParent.root; }
-        }
-
         public int childCount
         {
             get { return mChildren.Count; }
@@ -169,15 +164,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulerAngles, Space relativeTo)
         {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-            {
-                mLocalRotation = mLocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)

@@ -2,54 +2,46 @@
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : System.IDisposable
+    public class WWW
     {
         private const string Forbidden = "@&;:<>=?\"'/\\!#%+$,{}|^[]`";
         private static readonly HttpClient sClient = new HttpClient();
 
-        private readonly CancellationTokenSource mCancel = new CancellationTokenSource();
         private readonly Task<Response> mTask;
 
         private class Response
         {
-            public byte[] Bytes;
+            public string Text = "";
             public string Error;
         }
 
-        // Sends a POST with postData when it is given, a GET otherwise.
+        // Sends postData in a POST.
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
-            if (postData != null)
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+            request.Content = new ByteArrayContent(postData);
+            foreach (KeyValuePair<string, string> h in headers)
             {
-                request.Content = new ByteArrayContent(postData);
-            }
-            if (headers != null)
-            {
-                foreach (KeyValuePair<string, string> h in headers)
+                if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value))
                 {
-                    if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
-                    {
-                        request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                    }
+                    request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
             }
-            mTask = Send(request, mCancel.Token);
+            mTask = Send(request);
         }
 
-        private static async Task<Response> Send(HttpRequestMessage request, CancellationToken token)
+        private static async Task<Response> Send(HttpRequestMessage request)
         {
             try
             {
-                using (HttpResponseMessage response = await sClient.SendAsync(request, token).ConfigureAwait(false))
+                using (HttpResponseMessage response = await sClient.SendAsync(request).ConfigureAwait(false))
                 {
                     Response r = new Response();
-                    r.Bytes = await response.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
+                    r.Text = Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
                     if (!response.IsSuccessStatusCode)
                     {
                         r.Error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -59,7 +51,7 @@ namespace UnityEngine
             }
             catch (System.Exception e)
             {
-                return new Response { Bytes = new byte[0], Error = e.Message };
+                return new Response { Error = e.Message };
             }
         }
 
@@ -71,30 +63,16 @@ namespace UnityEngine
             return mTask.IsCompleted;
         }
 
-        public bool isDone
-        {
-            get { return mTask.IsCompleted; }
-        }
-
         // Null while running or when the request succeeded.
         public string error
         {
-            get { return isDone ? mTask.Result.Error : null; }
+            get { return mTask.IsCompleted ? mTask.Result.Error : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return isDone ? mTask.Result.Bytes : new byte[0]; }
-        }
-
+        // Empty while running.
         public string text
         {
-            get { return Encoding.UTF8.GetString(bytes); }
-        }
-
-        public void Dispose()
-        {
-            mCancel.Cancel();
+            get { return mTask.IsCompleted ? mTask.Result.Text : ""; }
         }
 
         // Spaces become '+'; control, non-ASCII and reserved characters become %XX of their UTF-8 bytes.

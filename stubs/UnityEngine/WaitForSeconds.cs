@@ -1,7 +1,7 @@
 // Stand-in for Unity's WaitForSeconds: a coroutine waits that much scaled game time.
 namespace UnityEngine
 {
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float mSeconds;
 

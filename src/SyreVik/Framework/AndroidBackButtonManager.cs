@@ -11,6 +11,7 @@ namespace SyreVik.Framework
     /// </summary>
     public class AndroidBackButtonManager : MonoBehaviour
     {
+        // The manager, once made.
         private static AndroidBackButtonManager mInstance;
 
         // Waiting listeners, oldest first.
@@ -52,6 +53,10 @@ namespace SyreVik.Framework
             AddListener(listener);
         }
 
+        /// <summary>
+        /// On a back press, drops the listeners of dead or inactive owners, then removes and calls
+        /// the newest one left.
+        /// </summary>
         private void Update()
         {
             if (!Input.GetKeyUp(KeyCode.Escape))

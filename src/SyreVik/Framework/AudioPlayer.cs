@@ -19,6 +19,7 @@ namespace SyreVik.Framework
         private Dictionary<int, AudioSource> mChannels = new Dictionary<int, AudioSource>();
         // Source of the sounds played without a channel.
         private AudioSource mSoundSource;
+        // Source of the music.
         private AudioSource mMusicSource;
         // The running fade, stopped when the music is changed.
         private Coroutine mFade;
@@ -134,6 +135,9 @@ namespace SyreVik.Framework
             }
         }
 
+        /// <summary>
+        /// Lowers the music's volume to nothing over FADE_OUT_TIME, then stops the music.
+        /// </summary>
         private IEnumerator FadeOut()
         {
             float startVolume = mMusicSource.volume;
@@ -146,6 +150,9 @@ namespace SyreVik.Framework
             StopMusic();
         }
 
+        /// <summary>
+        /// Stops the running fade, if any, leaving the volume where it is.
+        /// </summary>
         private void StopFade()
         {
             if (mFade != null)
@@ -155,6 +162,9 @@ namespace SyreVik.Framework
             }
         }
 
+        /// <summary>
+        /// The clip Resources/Sound/inName, loaded once; null, with a warning, when there is none.
+        /// </summary>
         private AudioClip GetClip(string inName)
         {
             AudioClip clip;

@@ -11,18 +11,27 @@ namespace SyreVik.Framework
         // The scene that GoNextScene loads, given by the last UI_GO_NEXT_SCENE.
         private string mNextSceneName;
 
+        /// <summary>
+        /// Starts receiving UI_GO_NEXT_SCENE, then calls OnAwake.
+        /// </summary>
         private void Awake()
         {
             GameManager.Instance.RegisterEvent(EntryEvent.UI_GO_NEXT_SCENE.ToString(), this, OnGoNextSceneEvent);
             OnAwake();
         }
 
+        /// <summary>
+        /// Stops receiving UI_GO_NEXT_SCENE, then calls OnAfterDestroy.
+        /// </summary>
         private void OnDestroy()
         {
             GameManager.Instance.UnRegisterEvent(EntryEvent.UI_GO_NEXT_SCENE.ToString(), this);
             OnAfterDestroy();
         }
 
+        /// <summary>
+        /// Keeps the scene name that UI_GO_NEXT_SCENE carries and hands it to OnGoToNextScene.
+        /// </summary>
         private void OnGoNextSceneEvent(object inData)
         {
             mNextSceneName = (string)inData;

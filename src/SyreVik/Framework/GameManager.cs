@@ -18,10 +18,18 @@ namespace SyreVik.Framework
         /// </summary>
         private class EventEntry
         {
+            /// <summary>
+            /// The object that registered the handler.
+            /// </summary>
             public object Owner;
+
+            /// <summary>
+            /// Called with each message's data.
+            /// </summary>
             public Action<object> Handler;
         }
 
+        // The manager, once made.
         private static GameManager mInstance;
 
         // Handlers by event name, in registration order.

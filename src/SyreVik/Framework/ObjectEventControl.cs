@@ -7,6 +7,7 @@ namespace SyreVik.Framework
     /// </summary>
     public class ObjectEventControl
     {
+        // The instance, once made.
         private static ObjectEventControl mInstance;
 
         /// <summary>

@@ -26,6 +26,9 @@ namespace SyreVik.Framework
             StartCoroutine(DoRequest(inMethod, inParameters, inCallback));
         }
 
+        /// <summary>
+        /// Posts the request, waits for the answer and calls inCallback with it.
+        /// </summary>
         private IEnumerator DoRequest(string inMethod, JsonObject inParameters, Action<WWWError, JsonObject> inCallback)
         {
             Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -37,7 +40,7 @@ namespace SyreVik.Framework
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogWarning("Request " + inMethod + " failed: " + www.error);
-                inCallback(new WWWError(www.error), null);
+                inCallback(new WWWError(), null);
             }
             else
             {

@@ -10,10 +10,12 @@ namespace SyreVik.Localization
     /// </summary>
     public class WelviraLocalization
     {
+        // The strings, once loaded.
         private static WelviraLocalization mInstance;
 
         // The texts of each key, one a language.
         private Dictionary<string, string[]> mTexts = new Dictionary<string, string[]>();
+        // The number of language columns in the table.
         private int mLanguageCount = 1;
         // Index of the current language among the table's languages.
         private int mLanguage;

@@ -18,11 +18,17 @@ namespace SyreVik.Localization
         /// </summary>
         public Action OnLanguageChangedCB;
 
+        /// <summary>
+        /// Starts receiving language changes.
+        /// </summary>
         private void OnEnable()
         {
             mActiveObjects.Add(this);
         }
 
+        /// <summary>
+        /// Stops receiving language changes.
+        /// </summary>
         private void OnDisable()
         {
             mActiveObjects.Remove(this);

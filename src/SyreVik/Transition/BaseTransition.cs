@@ -9,7 +9,9 @@ namespace SyreVik.Transition
     /// </summary>
     public abstract class BaseTransition : MonoBehaviour
     {
+        // Enter's callback, until it runs.
         private Action mEnterCallback;
+        // Exit's callback, until it runs.
         private Action mExitCallback;
 
         /// <summary>
@@ -45,12 +47,7 @@ namespace SyreVik.Transition
         /// </summary>
         protected void SendEnterEndEvent()
         {
-            Action callback = mEnterCallback;
-            mEnterCallback = null;
-            if (callback != null)
-            {
-                callback();
-            }
+            RunOnce(ref mEnterCallback);
         }
 
         /// <summary>
@@ -58,8 +55,16 @@ namespace SyreVik.Transition
         /// </summary>
         protected void SendExitEndEvent()
         {
-            Action callback = mExitCallback;
-            mExitCallback = null;
+            RunOnce(ref mExitCallback);
+        }
+
+        /// <summary>
+        /// Clears ioCallback, then runs what it held, if anything.
+        /// </summary>
+        private static void RunOnce(ref Action ioCallback)
+        {
+            Action callback = ioCallback;
+            ioCallback = null;
             if (callback != null)
             {
                 callback();

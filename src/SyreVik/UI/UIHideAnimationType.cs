@@ -5,10 +5,29 @@ namespace SyreVik.UI
     /// </summary>
     public enum UIHideAnimationType
     {
+        /// <summary>
+        /// At once, without animation.
+        /// </summary>
         NONE,
+
+        /// <summary>
+        /// Shrinks to nothing.
+        /// </summary>
         SHRINK,
+
+        /// <summary>
+        /// Slides out to the right.
+        /// </summary>
         SLIDE_OUT_R,
+
+        /// <summary>
+        /// Slides out to the left.
+        /// </summary>
         SLIDE_OUT_L,
+
+        /// <summary>
+        /// Slides out downwards.
+        /// </summary>
         SLIDE_OUT_D,
     }
 }

@@ -7,20 +7,11 @@ namespace SyreVik.Util
     public abstract class BaseGUIMenu
     {
         /// <summary>
-        /// Names the menu.
+        /// Makes the menu; inName names it for the reader only, as the framework draws every menu
+        /// alike.
         /// </summary>
         protected BaseGUIMenu(string inName)
         {
-            Name = inName;
-        }
-
-        /// <summary>
-        /// The menu's name.
-        /// </summary>
-        public string Name
-        {
-            get;
-            private set;
         }
 
         /// <summary>

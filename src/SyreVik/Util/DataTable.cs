@@ -42,8 +42,8 @@ namespace SyreVik.Util
 
         /// <summary>
         /// Makes one T a row, setting the public fields that the header names from the row's
-        /// cells converted to the fields' types (bool from "1" or "true"); empty cells and unknown
-        /// names leave the field's initial value.
+        /// cells converted to the fields' types (bool from "1" or "true"); empty cells and
+        /// unknown names leave the field's initial value.
         /// </summary>
         public T[] CreateDataObjectByTable<T>() where T : new()
         {
@@ -66,15 +66,14 @@ namespace SyreVik.Util
             return objects;
         }
 
+        /// <summary>
+        /// inValue as inType: a bool is "1" or "true" (any case), anything else as Convert reads it.
+        /// </summary>
         private static object ConvertCell(string inValue, Type inType)
         {
             if (inType == typeof(bool))
             {
                 return inValue == "1" || inValue.Equals("true", StringComparison.OrdinalIgnoreCase);
-            }
-            if (inType.IsEnum)
-            {
-                return Enum.Parse(inType, inValue, true);
             }
             return Convert.ChangeType(inValue, inType, CultureInfo.InvariantCulture);
         }

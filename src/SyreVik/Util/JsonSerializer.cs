@@ -7,8 +7,8 @@ using SimpleJson;
 namespace SyreVik.Util
 {
     /// <summary>
-    /// Fills objects from parsed JSON: a JSON object's keys set the public fields and properties
-    /// of the same names, with numbers, strings, nested objects and lists converted.
+    /// Fills objects from parsed JSON: a JSON object's keys set the public fields of the same
+    /// names, with numbers, strings, nested objects and lists converted.
     /// </summary>
     public class JsonSerializer
     {
@@ -25,6 +25,9 @@ namespace SyreVik.Util
             return (T)ConvertValue(inJson ?? new JsonObject(), typeof(T));
         }
 
+        /// <summary>
+        /// inValue (a JsonObject, a JsonArray for a List field, a plain value or null) as inType.
+        /// </summary>
         private object ConvertValue(object inValue, Type inType)
         {
             if (inValue == null)
@@ -43,14 +46,6 @@ namespace SyreVik.Util
                         field.SetValue(result, ConvertValue(value, field.FieldType));
                     }
                 }
-                foreach (PropertyInfo property in inType.GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    object value;
-                    if (property.CanWrite && jsonObject.TryGetValue(property.Name, out value))
-                    {
-                        property.SetValue(result, ConvertValue(value, property.PropertyType));
-                    }
-                }
                 return result;
             }
             JsonArray jsonArray = inValue as JsonArray;
@@ -64,14 +59,6 @@ namespace SyreVik.Util
                     list.Add(ConvertValue(element, elementType));
                 }
                 return list;
-            }
-            if (inType == typeof(string))
-            {
-                return Convert.ToString(inValue, CultureInfo.InvariantCulture);
-            }
-            if (inType.IsEnum)
-            {
-                return Enum.Parse(inType, inValue.ToString(), true);
             }
             return Convert.ChangeType(inValue, inType, CultureInfo.InvariantCulture);
         }

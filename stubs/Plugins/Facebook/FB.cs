@@ -9,7 +9,6 @@ public enum HttpMethod
 {
     GET,
     POST,
-    DELETE,
 }
 
 public delegate void FacebookDelegate(FBResult result);
@@ -43,7 +42,7 @@ public static class FB
         get { return IsLoggedIn ? AccountId : string.Empty; }
     }
 
-    public static void Init(Action onInitComplete, Action<bool> onHideUnity = null)
+    public static void Init(Action onInitComplete, Action<bool> onHideUnity)
     {
         Debug.Log("FB.Init");
         onInitComplete();

@@ -9,19 +9,11 @@ namespace SimpleJson
     /// <summary>A JSON object: string keys, values of JsonObject, JsonArray, string, long, double, bool or null.</summary>
     public class JsonObject : Dictionary<string, object>
     {
-        public override string ToString()
-        {
-            return SimpleJson.SerializeObject(this);
-        }
     }
 
     /// <summary>A JSON array.</summary>
     public class JsonArray : List<object>
     {
-        public override string ToString()
-        {
-            return SimpleJson.SerializeObject(this);
-        }
     }
 
     public static class SimpleJson
@@ -29,7 +21,6 @@ namespace SimpleJson
         private static readonly JsonSerializerOptions sOptions = new JsonSerializerOptions
         {
             Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
-            IncludeFields = true,
         };
 
         /// <summary>Parses JSON text; integers come back as long, other numbers as double. Throws JsonException on bad text.</summary>

@@ -60,13 +60,19 @@ public abstract class tk2dBaseSprite : MonoBehaviour
     {
         Renderer r = go.GetComponent<Renderer>();
         if (r == null)
+        {
             r = go.AddComponent<MeshRenderer>();
+        }
         r.localBounds = bounds;
         MeshFilter mf = go.GetComponent<MeshFilter>();
         if (mf == null)
+        {
             mf = go.AddComponent<MeshFilter>();
+        }
         if (mf.sharedMesh == null)
+        {
             mf.sharedMesh = new Mesh();
+        }
         mf.sharedMesh.bounds = bounds;
     }
 }

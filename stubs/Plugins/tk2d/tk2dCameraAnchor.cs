@@ -27,7 +27,9 @@ public class tk2dCameraAnchor : MonoBehaviour
     void UpdateAnchor()
     {
         if (_anchorCamera == null)
+        {
             return;
+        }
         int p = (int)_anchorPoint;
         // Column 0..2 is left, centre, right; row 0..2 is lower, middle, upper.
         Vector3 c = _anchorCamera.transform.position;

@@ -16,8 +16,12 @@ public class tk2dSpriteFromTexture : MonoBehaviour
     {
         tk2dBaseSprite sprite = GetComponent<tk2dBaseSprite>();
         if (sprite == null)
+        {
             sprite = gameObject.AddComponent<tk2dSprite>();
+        }
         if (texture != null)
+        {
             sprite.SetSize(new Vector2(texture.width, texture.height));
+        }
     }
 }

@@ -43,7 +43,9 @@ public class tk2dTextMesh : MonoBehaviour
         string[] lines = (str ?? "").Split('\n');
         int longest = 0;
         foreach (string line in lines)
+        {
             longest = Mathf.Max(longest, line.Length);
+        }
         float w = longest * CharWidth;
         float h = lines.Length * LineHeight;
         return new Bounds(new Vector3(w / 2f, -h / 2f, 0f), new Vector3(w, h, 0f));

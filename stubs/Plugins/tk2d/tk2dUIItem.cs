@@ -33,28 +33,33 @@ public class tk2dUIItem : MonoBehaviour
 
     internal void SendDown()
     {
-        if (OnDown != null)
-            OnDown();
-        Send(SendMessageOnDownMethodName);
+        Send(OnDown, SendMessageOnDownMethodName);
     }
 
     internal void SendRelease()
     {
-        if (OnRelease != null)
-            OnRelease();
-        Send(SendMessageOnReleaseMethodName);
+        Send(OnRelease, SendMessageOnReleaseMethodName);
     }
 
     internal void SendClick()
     {
-        if (OnClick != null)
-            OnClick();
-        Send(SendMessageOnClickMethodName);
+        Send(OnClick, SendMessageOnClickMethodName);
     }
 
-    void Send(string methodName)
+    /// <summary>Raises the event and sends the method name; an exception is logged, as Unity does.</summary>
+    void Send(Action handler, string methodName)
     {
+        try
+        {
+            handler?.Invoke();
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e.ToString());
+        }
         if (sendMessageTarget != null && !string.IsNullOrEmpty(methodName))
+        {
             sendMessageTarget.SendMessage(methodName);
+        }
     }
 }

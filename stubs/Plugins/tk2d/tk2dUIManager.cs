@@ -35,15 +35,16 @@ public class tk2dUIManager : MonoBehaviour
         get
         {
             if (instance == null)
+            {
                 instance = FindObjectOfType<tk2dUIManager>();
+            }
             return instance;
         }
     }
 
     void Update()
     {
-        if (OnInputUpdate != null)
-            OnInputUpdate();
+        OnInputUpdate?.Invoke();
     }
 
     public Camera GetUICameraForControl(GameObject control)
@@ -56,7 +57,9 @@ public class tk2dUIManager : MonoBehaviour
     public void OverrideClearAllChildrenPresses(tk2dUIItem item)
     {
         if (pressedItem != null && pressedItem != item && pressedItem.transform.IsChildOf(item.transform))
+        {
             clickCancelled = true;
+        }
     }
 
     /// <summary>Puts touch 0 on the item at that screen position and sends its down. False if the
@@ -66,7 +69,9 @@ public class tk2dUIManager : MonoBehaviour
         Release();
         BoxCollider col = item.GetComponent<BoxCollider>();
         if (!item.isActiveAndEnabled || (col != null && !col.enabled))
+        {
             return false;
+        }
         EngineHost.SetTouch(screenPos);
         pressedItem = item;
         clickCancelled = false;
@@ -80,7 +85,9 @@ public class tk2dUIManager : MonoBehaviour
     {
         EngineHost.SetTouch(screenPos);
         if (pressedItem != null)
+        {
             pressedItem.SetTouchPosition(screenPos);
+        }
     }
 
     /// <summary>Sends the pressed item's release, then its click, and lifts touch 0.</summary>
@@ -91,8 +98,10 @@ public class tk2dUIManager : MonoBehaviour
         if (item != null)
         {
             item.SendRelease();
-            if (!clickCancelled && item != null)
+            if (!clickCancelled)
+            {
                 item.SendClick();
+            }
         }
         EngineHost.ClearTouch();
     }

@@ -18,10 +18,11 @@ public class tk2dUIScrollbar : tk2dUIBaseItemControl
         {
             float v = Mathf.Clamp01(value);
             if (v == percent)
+            {
                 return;
+            }
             percent = v;
-            if (OnScroll != null)
-                OnScroll(this);
+            OnScroll?.Invoke(this);
         }
     }
 

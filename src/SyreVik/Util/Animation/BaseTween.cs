@@ -3,8 +3,8 @@ using UnityEngine;
 namespace SyreVik.Util.Animation
 {
     /// <summary>
-    /// Moves a value of its object from `from` to `to` over `duration` seconds, then disables
-    /// itself and sends callWhenFinished to eventReceiver.
+    /// Moves a value of its object from `from` to `to` over the duration given to Begin, then
+    /// disables itself and sends callWhenFinished to eventReceiver.
     /// </summary>
     public abstract class BaseTween<T> : MonoBehaviour
     {
@@ -19,11 +19,6 @@ namespace SyreVik.Util.Animation
         public T to;
 
         /// <summary>
-        /// Seconds from `from` to `to`.
-        /// </summary>
-        public float duration = 1.0f;
-
-        /// <summary>
         /// The object told of the end, if any.
         /// </summary>
         public GameObject eventReceiver;
@@ -33,6 +28,8 @@ namespace SyreVik.Util.Animation
         /// </summary>
         public string callWhenFinished;
 
+        // Seconds from `from` to `to`.
+        private float mDuration;
         // Seconds since the start.
         private float mElapsed;
 
@@ -63,7 +60,7 @@ namespace SyreVik.Util.Animation
             }
             tween.from = tween.Value;
             tween.to = inTo;
-            tween.duration = inDuration;
+            tween.mDuration = inDuration;
             tween.eventReceiver = null;
             tween.callWhenFinished = null;
             tween.mElapsed = 0.0f;
@@ -71,11 +68,14 @@ namespace SyreVik.Util.Animation
             return tween;
         }
 
+        /// <summary>
+        /// Sets the value for the time gone by; at the end, stops and tells the receiver.
+        /// </summary>
         private void Update()
         {
             // Unscaled, so that panels still animate while the game is paused (timeScale 0).
             mElapsed += Time.unscaledDeltaTime;
-            float factor = duration > 0.0f ? Mathf.Clamp01(mElapsed / duration) : 1.0f;
+            float factor = mDuration > 0.0f ? Mathf.Clamp01(mElapsed / mDuration) : 1.0f;
             Value = Lerp(from, to, factor);
             if (factor < 1.0f)
             {

@@ -1,7 +1,0 @@
-// Stand-in for Unity's YieldInstruction: base of what a coroutine can yield to wait.
-namespace UnityEngine
-{
-    public class YieldInstruction
-    {
-    }
-}
