@@ -120,7 +120,8 @@ public class GameSceneEntryPoint : BaseEntryPoint
 		GameManager.Instance.RegisterEvent("PanelScoreShow", this, OnGameEventPanelScoreShow);
 		GameManager.Instance.RegisterEvent("PanelScoreHide", this, OnGameEventPanelScoreHide);
 
-		// Listens for the back button only when no cut scene or video ad is showing.
+		// Listens for the back button; the pause menu opens only when no cut scene or video ad is
+		// showing.
 		RegisterBackButton ();
 	}
 
@@ -176,14 +177,12 @@ public class GameSceneEntryPoint : BaseEntryPoint
     }
 
 	private void RegisterBackButton(){
-		// Listener is added only outside cut scenes and ads; OnBackButtonClicked re-adds it each
-		// time, which suggests each listener handles one press.
-		if (!isCutSceneShow && !isUnityAdsShow) {
-			AndroidBackButtonListener listener = new AndroidBackButtonListener ();
-			listener.Self = this;
-			listener.OnBackClicked = OnBackButtonClicked;
-			AndroidBackButtonManager.Instance.AddListener (listener);
-		}
+		// Each listener handles one press, so OnBackButtonClicked re-adds it each time, also
+		// during cut scenes and ads.
+		AndroidBackButtonListener listener = new AndroidBackButtonListener ();
+		listener.Self = this;
+		listener.OnBackClicked = OnBackButtonClicked;
+		AndroidBackButtonManager.Instance.AddListener (listener);
 	}
 
 	private void OnBackButtonClicked(){

@@ -274,12 +274,14 @@ public class Joystick : MonoBehaviour
 
 
     /// <summary>
-    /// Enable is cleared here, so after re-enabling the object, Enable must be set again before the
-    /// stick responds.
+    /// Enable and any press are cleared here, so after re-enabling the object, Enable must be set
+    /// again before the stick responds, and it starts centred.
     /// </summary>
     void OnDisable()
     {
         Enable = false;
+        _isPressed = false;
+        UpdateData(ZeroPos);
         SetButtonPos(ZeroPos);
     }
 }

@@ -55,11 +55,13 @@ public class PanelMainMenu : UIBasePanel
 	void OnMoreGameClicked()
 	{
 		Debug.Log("show promotion wall");
+		MoreGamesHelper.Show();
 	}
 	
 	
 	void OnHelpClicked()
 	{
+		PanelTutorial.ShowMe(null);
 	}
 	
 	void OnFBClicked()

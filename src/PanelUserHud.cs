@@ -2,6 +2,7 @@ using UnityEngine;
 using SyreVik.Localization;
 using SyreVik.Framework;
 using SyreVik.UI;
+using SyreVik.Ads;
 
 public class PanelUserHud : UIBasePanel
 {
@@ -59,8 +60,15 @@ public class PanelUserHud : UIBasePanel
 	{
 		ConfirmWindow.ShowWithMsg(WelviraLocalization.Localize("CONFIRM_WATCH_AD")
 		                          , ()=>{
-			
+			UnityAdsHelper.Show();
+			// The reward is added when the video ends.
+			UnityAds.setHideDelegate(OnUnityAdsVideoHide);
 		},null);
+	}
+
+	void OnUnityAdsVideoHide()
+	{
+		GameManager.GetFramework<UserManager>().Point += GameDefine.AD_POINTS_REWARD;
 	}
 	
 	//Localization call back

@@ -155,6 +155,12 @@ namespace Tests
             Assert.Contains("aim (295,370)", Play("press JoystickBackground 295 370", "screen"));
             Assert.Contains("Time bonus: +0%", Until("PanelScore"));
             Assert.Contains("ball (295,370)", Play("screen"));
+
+            // The stick was hidden while held: the next stage starts centred, with no touch read.
+            Play("release");
+            NextStage();
+            Assert.Contains("aim (320,400)", Play("screen"));
+            Assert.DoesNotContain("Exception", mLog.ToString());
         }
 
         [Fact]
@@ -163,12 +169,15 @@ namespace Tests
             FirstStage();
             Miss();
             Assert.Contains("\"Hit out!\"", Until("PanelHitout"));
-            Assert.Contains("\"Watch a video to continue?\"", Until("ScrollConfirmWindow"));
+            Assert.DoesNotContain("PanelPauseMenu", Play("back", "screen"));
+            Assert.Contains("\"Watch a video for a reward?\"", Until("ScrollConfirmWindow"));
             Play("click OKButton");
             Assert.Contains("UnityAds: would play a video ad", mLog.ToString());
             Assert.Contains("\"Level 1\"", Until("PanelNameBoard"));
 
             Until("PanelTimerBar");
+            Assert.Contains("PanelPauseMenu(Clone)", Play("back", "screen"));
+            Play("back");
             Miss();
             string end = Until("ResultPanel");
             Assert.DoesNotContain("Watch a video", end);
@@ -304,6 +313,18 @@ namespace Tests
             Assert.DoesNotContain(panel, Play("click " + closer, "wait 1", "screen"));
         }
 
+        [Fact]
+        public void AddPointsPlaysTheVideoAndAddsTheRewardWhenItEnds()
+        {
+            EngineHost.LoadScene("TitleScene");
+            Play("wait 2", "click AddPointsButton", "click OKButton");
+            Assert.Equal(0, PlayerPrefs.GetInt("POINT", 0));
+            Play("wait 2");
+            Assert.Equal(GameDefine.AD_POINTS_REWARD, PlayerPrefs.GetInt("POINT", 0));
+            Play("click AddPointsButton", "click OKButton", "wait 2");
+            Assert.Equal(2 * GameDefine.AD_POINTS_REWARD, PlayerPrefs.GetInt("POINT", 0));
+        }
+
         [Theory]
         [InlineData("en-US", "StartApp: would show a full-screen ad")]
         [InlineData("ja-JP", "IMobile: would show a full-screen ad")]
@@ -341,6 +362,10 @@ namespace Tests
             string back = Play("click RankingButton", "wait 1", "screen");
             Assert.Contains("PanelStageList(Clone)", back);
             Assert.DoesNotContain("RankingUI", back);
+
+            Assert.Contains("PanelTutorial(Clone)", Play("click HelpButton", "wait 1", "screen"));
+            Play("click Background", "wait 1", "click MoreGamesButton");
+            Assert.Contains("ShowStartAppAds", mLog.ToString());
         }
 
         [Theory]
