@@ -250,12 +250,14 @@ public class BallTrack : MonoBehaviour
     {
         Debug.Log("BallTrack Stop");
         Status = eStatus.Stop;
-        // Cleared after the call, so the callback runs at most once per Run.
-        if (_finishedCallback != null)
-        {
-            _finishedCallback();
-        }
+        // Cleared before the call, so the callback runs at most once per Run and a Run started
+        // from it keeps its own callback.
+        Action finishedCallback = _finishedCallback;
         _finishedCallback = null;
+        if (finishedCallback != null)
+        {
+            finishedCallback();
+        }
     }
     
     private void UpdateBallRotate()

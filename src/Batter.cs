@@ -58,8 +58,10 @@ public class Batter : MonoBehaviour
     void Update()
     {
         // Only Swing and Swing02 finish here, when layer 0 passes 99% of its state. Swing01 and
-        // SwingBattle never reach SwingEnd from this check.
-        if (TheAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.99)
+        // SwingBattle never reach SwingEnd from this check. Until the animator starts the swing,
+        // layer 0 still reports the looping idle, whose time is not the swing's.
+        AnimatorStateInfo stateInfo = TheAnimator.GetCurrentAnimatorStateInfo(0);
+        if (!stateInfo.IsName("bat_idle") && stateInfo.normalizedTime > 0.99)
         {
             switch (_status)
             {

@@ -76,8 +76,9 @@ public class MovingTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Touching an edge picks a random angle from a 180-wide range chosen per edge. HitDown uses
-    /// 270 to 450 so the range does not wrap past 360. Otherwise the previous direction is reused.
+    /// Touching an edge picks a random angle, in degrees clockwise from up, from the 180-wide range
+    /// that points back into the zone. HitDown uses 270 to 450 so the range does not wrap past 360.
+    /// Otherwise the previous direction is reused, or a random one once every MaxChangeTime seconds.
     /// </summary>
     private Vector3 GetDirection(Vector3 inPos)
     {
@@ -108,7 +109,7 @@ public class MovingTarget : MonoBehaviour
             } 
             angle = UnityEngine.Random.Range(minAngle, maxAngle);
         }
-        else if (_lastChangeTime >= Time.time + MaxChangeTime)
+        else if (Time.time >= _lastChangeTime + MaxChangeTime)
         { 
             angle = UnityEngine.Random.Range(0f, 360f);
         }
@@ -118,7 +119,7 @@ public class MovingTarget : MonoBehaviour
         }
 
         _lastChangeTime = Time.time;
-        _lastDirection = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f).normalized; 
+        _lastDirection = new Vector3(Mathf.Sin(angle * Mathf.Deg2Rad), Mathf.Cos(angle * Mathf.Deg2Rad), 0f).normalized; 
 
         return _lastDirection;
     }

@@ -18,6 +18,11 @@ public class PanelMainMenu : UIBasePanel
 		
 		RefreshUIInfo();
 	}
+
+	void OnDestroy()
+	{
+		ObjectEventControl.Instance.OnUpdataEvent -= OnUserDataUpdataEvent;
+	}
 	
 	void OnUserDataUpdataEvent (object inSender, object inData)
 	{

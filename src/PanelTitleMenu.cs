@@ -19,6 +19,11 @@ public class PanelTitleMenu : UIBasePanel
     RefreshUIInfo();
   }
 
+  void OnDestroy()
+  {
+    ObjectEventControl.Instance.OnUpdataEvent -= OnUserDataUpdataEvent;
+  }
+
   void OnStartClicked()
   {
     // Taps after the first are ignored, so the scene change is requested only once.

@@ -19,6 +19,11 @@ public class PanelUserHud : UIBasePanel
         // Assignment replaces any callback already set on this localize object.
         localizeObj.OnLanguageChangedCB = OnLanguageChanged;
 	}
+
+	void OnDestroy()
+	{
+		ObjectEventControl.Instance.OnUpdataEvent -= OnUserUpdate;
+	}
 	
 	void OnUserUpdate(object inSender ,object inData)
 	{

@@ -37,7 +37,8 @@ class RankingManager : GameFramework
 	
 	/// <summary>
 	/// Loads the server ranking first. When logged into FB, the callback runs only after the FB
-	/// scores are also handled.
+	/// scores are also handled. On a request error the callback still runs, and the server list
+	/// and UserRank keep their previous values.
 	/// </summary>
 	public void QueryRankInfo(Action inCallback)
 	{
@@ -45,6 +46,12 @@ class RankingManager : GameFramework
 		parameter["_id"] = GameManager.GetFramework<UserManager>().ServerID;
 		GameManager.GetFramework<WWWManager>().Request("OneballHandler.LoadRanking", parameter, (WWWError inError, JsonObject inResult) =>
 		{	
+			if (inError != null)
+			{
+				inCallback.Invoke();
+				return;
+			}
+
 			RankDataContainer container = JsonSerializer.s_JsonSerializer.Deserialize<RankDataContainer>(inResult);
 			
 			UserRank = container.Rank;

@@ -88,6 +88,11 @@ public class RankingUI : UIBasePanel {
 		ObjectEventControl.Instance.OnUpdataEvent += OnUserUpdataEvent;
 	}
 
+	void OnDestroy()
+	{
+		ObjectEventControl.Instance.OnUpdataEvent -= OnUserUpdataEvent;
+	}
+
 	void OnUserUpdataEvent(object arg1, object arg2)
 	{
 		m_IsDataUpdated = true;

@@ -69,8 +69,8 @@ public class ResultSceneEntryPoint : BaseEntryPoint {
 
     private void didFailToLoadInterstitial(ChartboostSDK.CBLocation location, ChartboostSDK.CBImpressionError error) {
 
-		// Each handler removes itself after firing once, so the handlers do not pile up on
-		// repeated visits.
+		// Each handler removes itself after firing once, and OnAfterDestroy removes the rest, so
+		// the handlers do not pile up on repeated visits.
 		ChartboostSDK.Chartboost.didFailToLoadInterstitial -= didFailToLoadInterstitial;
 
 		Debug.Log(string.Format("didFailToLoadInterstitial: {0} at location {1}", error, location));      
@@ -122,6 +122,16 @@ public class ResultSceneEntryPoint : BaseEntryPoint {
     {
         StartCoroutine(WelviraCrossPromotion.RequestNextAd());
     }
+
+	protected override void OnAfterDestroy()
+	{
+		// Handlers that have not fired leave the static events with the scene.
+		ChartboostSDK.Chartboost.didFailToLoadInterstitial -= didFailToLoadInterstitial;
+		ChartboostSDK.Chartboost.didCloseInterstitial -= didCloseInterstitial;
+		ChartboostSDK.Chartboost.didClickInterstitial -= didClickInterstitial;
+		ChartboostSDK.Chartboost.didDisplayInterstitial -= didDisplayInterstitial;
+		WelviraCrossPromotion.OnAdListReceived -= OnAdListReceived;
+	}
 
 	protected override void OnGoToNextScene (string nextScene)
 	{

@@ -6,13 +6,13 @@ using UnityEngine;
 public class StrikeZone : MonoBehaviour {
 	public Vector2 Size;
     /// <summary>
-    /// Bounds extents are half of Size. For example, Size (2, 3) at the origin spans x -1..1 and y
-    /// -1.5..1.5.
+    /// Bounds extents are half of Size, with no depth. For example, Size (2, 3) at the origin spans
+    /// x -1..1 and y -1.5..1.5.
     /// </summary>
     public Bounds Bound{
 		get{
                 return new Bounds(transform.position,
-					new Vector3(Size.x, Size.y, transform.position.z));
+					new Vector3(Size.x, Size.y, 0f));
 		}
 	}
 

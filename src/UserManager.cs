@@ -129,8 +129,8 @@ public class UserManager : GameFramework
     }
 
     /// <summary>
-    /// Login, then /me, then /me/picture run strictly in order. Any error ends the chain without
-    /// notice.
+    /// Login, then /me, then /me/picture run strictly in order. inCallback runs once the chain
+    /// ends, also when an error ends it early.
     /// </summary>
     public void LoginFB(Action inCallback)
     {
@@ -138,6 +138,7 @@ public class UserManager : GameFramework
         {
             if (String.IsNullOrEmpty(inResult.Error) == false)
             {
+                inCallback.Invoke();
                 return;
             }
 
@@ -145,6 +146,7 @@ public class UserManager : GameFramework
             {
                 if (String.IsNullOrEmpty(inUserInfoResult.Error) == false)
                 {
+                    inCallback.Invoke();
                     return;
                 }
 
@@ -155,11 +157,13 @@ public class UserManager : GameFramework
                 {
                     if (String.IsNullOrEmpty(inPictureResult.Error) == false)
                     {
+                        inCallback.Invoke();
                         return;
                     }
 
                     FBPicture = inPictureResult.Texture;
                     ObjectEventControl.Instance.FireDataUpdateEvent(this, this);
+                    inCallback.Invoke();
                 });
             });
         });

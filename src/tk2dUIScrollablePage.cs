@@ -571,12 +571,13 @@ public class tk2dUIScrollablePage : MonoBehaviour
     {
         if (OnPrePageChangeCB != null && !OnPrePageChangeCB(curPageIndex, targetPageIndex))
         {
-            // The loop handlers are not removed here, so a veto at a looped end leaves
-            // LoopToFirstUpdate or LoopToLastUpdate running.
+            // The loop handlers are removed too, so a veto at a looped end stays on the page.
             tk2dUIManager.Instance.OnInputUpdate -= ScrollPrevUpdate;
             tk2dUIManager.Instance.OnInputUpdate -= ScrollNextUpdate;
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMaxUpdate;
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMinUpdate;
+            tk2dUIManager.Instance.OnInputUpdate -= LoopToFirstUpdate;
+            tk2dUIManager.Instance.OnInputUpdate -= LoopToLastUpdate;
 
             mCurPageIndex = curPageIndex;
             // This value is overwritten by SetCurrentPage, which moves the content straight back
@@ -738,8 +739,9 @@ public class tk2dUIScrollablePage : MonoBehaviour
                 mDestPosX = 0;
                 tk2dUIManager.Instance.OnInputUpdate -= LoopToFirstUpdate;
                 // Having reached the clone of the first page past the end, the content jumps to
-                // page 1 at offset 0, which looks the same.
+                // page 1 at offset 0, which looks the same; its percent is kept below.
                 SetCurrentPage(1);
+                newPercent = percent;
                 mIsScrolling = false;
             }
             if (newPercent != percent) {
@@ -764,8 +766,9 @@ public class tk2dUIScrollablePage : MonoBehaviour
             mDestPosX = 0;
             tk2dUIManager.Instance.OnInputUpdate -= LoopToLastUpdate;
             // Having reached the clone of the last page before the start, the content jumps to the
-            // real last page.
+            // real last page; its percent is kept below.
             SetCurrentPage(PageCount);
+            newPercent = percent;
             mIsScrolling = false;
         }
         if (newPercent != percent) {
@@ -893,9 +896,8 @@ public class tk2dUIScrollablePage : MonoBehaviour
     private void ContentLengthVisibleAreaLengthChange(float prevContentLength, float newContentLength, float prevVisibleAreaLength, float newVisibleAreaLength)
     {
         float prevPercent;
-        // This guard tests the new content length against the old visible length, while the
-        // division uses the new visible length.
-        if (newContentLength-visibleAreaLength != 0) {
+        // This guard tests the same new lengths that the division uses.
+        if (newContentLength-newVisibleAreaLength != 0) {
             // Keeps the same absolute offset across the resize: with a range of 1000 at 0.5 and a
             // new range of 2000, the value becomes 0.25.
             prevPercent = (prevContentLength-prevVisibleAreaLength)*Value/(newContentLength-newVisibleAreaLength);

@@ -134,6 +134,11 @@ namespace Tests
             Assert.InRange(later, full * 0.75, full * 0.85);
 
             Strike();
+            for (int i = 0; i < 100 && !mLog.ToString().Contains("Batter.Swing"); i++)
+            {
+                Play("wait 0.02");
+            }
+            Assert.DoesNotContain("Batter swing end", mLog.ToString());
             string result = Until("PanelPitchResult");
             Assert.Matches("BallTypeName: \"\\w+\"", result);
             Assert.Matches("Speed: \"1\\d\\d Km/h\"", result);
@@ -146,15 +151,16 @@ namespace Tests
             Assert.Contains("Level: \"1\"", score);
             Assert.Contains("Score: \"Score:" + points + "\"", score);
             Assert.Contains("\"Level 2\"", Until("PanelNameBoard"));
+            Assert.Contains("Batter swing end", mLog.ToString());
         }
 
         [Fact]
         public void TimeOutPitchesAtTheCurrentAim()
         {
             FirstStage();
-            Assert.Contains("aim (295,370)", Play("press JoystickBackground 295 370", "screen"));
+            Assert.Contains("aim (329,438)", Play("press JoystickBackground 329 438", "screen"));
             Assert.Contains("Time bonus: +0%", Until("PanelScore"));
-            Assert.Contains("ball (295,370)", Play("screen"));
+            Assert.Contains("ball (329,438)", Play("screen"));
 
             // The stick was hidden while held: the next stage starts centred, with no touch read.
             Play("release");

@@ -69,7 +69,7 @@ namespace Tests
             Assert.Contains("Release to pitch.", second);
             Assert.Contains("texture tutorial03", Play("back", "screen"));
             Assert.DoesNotContain("TutorialPanel", Play("click Background", "screen"));
-            Assert.True(calls > 0);
+            Assert.Equal(1, calls);
             SyreVik.Ranking.TutorialPanel.ShowTutorial(null);
             Assert.Contains("texture tutorial01", Play("screen"));
         }
@@ -173,8 +173,15 @@ namespace Tests
             Swipe(page, 200, 500);
             Swipe(page, 200, 500);
             Assert.Equal(-1280f, page.contentContainer.transform.localPosition.x, 1);
+            Assert.Equal(1280f / (1923f - 640f), page.Value, 3);
             Swipe(page, 500, 200);
             Assert.Equal("0,1,0,2,0", string.Join(",", shown));
+            Assert.Equal(0f, page.Value);
+
+            page.OnPrePageChangeCB = (from, to) => false;
+            Swipe(page, 200, 500);
+            Assert.Equal(0f, page.contentContainer.transform.localPosition.x, 1);
+            Assert.Equal("0,1,0,2,0,0", string.Join(",", shown));
         }
 
         private static void Swipe(tk2dUIScrollablePage page, float fromX, float toX)

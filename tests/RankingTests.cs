@@ -76,6 +76,10 @@ namespace Tests
         public void FacebookSignsInInvitesPostsTheScoreAndRanksFriends()
         {
             SeedWorld();
+            int loggedIn = 0;
+            UserManager user = GameManager.GetFramework<UserManager>();
+            user.LoginFB(() => loggedIn++);
+            Assert.Equal(1, loggedIn);
             FB.AccountId = "fb-bob";
             FB.AccountName = "Bob Friend";
             FB.API("/me/scores", global::HttpMethod.POST, r => { }, new Dictionary<string, string> { ["score"] = "500" });
@@ -86,8 +90,10 @@ namespace Tests
             Assert.Contains("NameLabel: \"Tess Ter\"", title);
             Assert.Matches(@"FBButton: .*\n.*\n\s+Picture: texture\n", title);
             Assert.Contains("FB.AppRequest", mLog.ToString());
+            user.LoginFB(() => loggedIn++);
+            Assert.Equal(2, loggedIn);
 
-            GameManager.GetFramework<UserManager>().LastGameScore = 300;
+            user.LastGameScore = 300;
             EngineHost.LoadScene("ResultScene");
             string friends = Play("wait 2", "click RankingButton", "wait 1", "screen");
             Assert.Equal(new[] { "ranking_star01 Bob Friend 500", "ranking_star02 Tess Ter 300" }, Rows(friends, "RankItem(Clone)"));
@@ -104,6 +110,9 @@ namespace Tests
         [Fact]
         public void WithoutServerTheBestScoreStaysInPrefsAndTheGameGoesOn()
         {
+            SeedWorld();
+            EngineHost.LoadScene("TitleScene");
+            Play("wait 2", "click RankingButton", "wait 1", "click RankingButton");
             TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
             WWWManager.ServerAddress = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -111,7 +120,9 @@ namespace Tests
             PlayerPrefs.SetString("Name", "Offline");
             GameManager.GetFramework<UserManager>().LastGameScore = 77;
             EngineHost.LoadScene("ResultScene");
-            string screen = Play("wait 2", "click RankingButton", "wait 1", "click RankingButton", "click BackButton", "wait 3", "screen");
+            string ranking = Play("wait 2", "click RankingButton", "wait 1", "screen");
+            Assert.Equal("ranking_star01 Ada 9000040", Rows(ranking, "RankItem(Clone)").First());
+            string screen = Play("click RankingButton", "click BackButton", "wait 3", "screen");
             Assert.Equal(77, PlayerPrefs.GetInt("Score"));
             Assert.False(PlayerPrefs.HasKey("_id"));
             Assert.Contains("[Warning] Request OneballHandler.SaveScore failed", mLog.ToString());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -29,6 +30,88 @@ namespace Tests
             bool hit = target.IsHitTarget(target.transform.position + new Vector3(dx, 0f, dz), out dist);
             Assert.Equal(strike, hit);
             Assert.Equal(dx, dist, 3);
+        }
+
+        [Fact]
+        public void MovingTargetTurnsIntoTheZoneAtEachEdgeAndEveryThreeSeconds()
+        {
+            StrikeZone zone = new GameObject("Zone").AddComponent<StrikeZone>();
+            zone.Size = new Vector2(200, 200);
+            MovingTarget target = new GameObject("Target").AddComponent<MovingTarget>();
+            target.TheStrikeZone = zone;
+            target.StartMove(1f, 5f);
+            target.transform.position = Vector3.zero;
+            List<float> turns = new List<float>();
+            Vector3 last = Vector3.zero;
+            Vector3 direction = Vector3.zero;
+            for (int i = 0; i < 600; i++)
+            {
+                EngineHost.Step();
+                Vector3 step = (target.transform.position - last).normalized;
+                if (i > 0 && step.x * direction.x + step.y * direction.y < 0.9999f)
+                {
+                    turns.Add(Time.time);
+                }
+                last = target.transform.position;
+                direction = step;
+            }
+            Assert.InRange(turns.Count, 2, 4);
+            for (int i = 1; i < turns.Count; i++)
+            {
+                Assert.True(turns[i] - turns[i - 1] > 2.97f);
+            }
+
+            Vector3[] edges = { new Vector3(-100, 0, 0), new Vector3(100, 0, 0), new Vector3(0, -100, 0), new Vector3(0, 100, 0) };
+            for (int i = 0; i < 40; i++)
+            {
+                Vector3 edge = edges[i % 4];
+                target.transform.position = edge;
+                EngineHost.Step();
+                Vector3 moved = target.transform.position - edge;
+                Assert.True(moved.x * edge.x + moved.y * edge.y < 0);
+            }
+        }
+
+        [Fact]
+        public void ABallRunStartedFromTheLastRunsCallbackReportsToo()
+        {
+            EngineHost.LoadScene("GameScene");
+            Pitcher pitcher = UnityEngine.Object.FindObjectOfType<Pitcher>();
+            BallTrack track = pitcher.BallTrackReference;
+            track.gameObject.SetActive(true);
+            BallTrackParam param = new BallTrackParam
+            {
+                StartPos = pitcher.ThePitchPoint.transform.position,
+                TargetPos = pitcher.TheStrikeZone.transform.position,
+                SpeedMs = 40,
+            };
+            int done = 0;
+            track.Run(param, () =>
+            {
+                done++;
+                track.Run(param, () => done++);
+            });
+            EngineHost.Run(2);
+            Assert.Equal(2, done);
+        }
+
+        [Fact]
+        public void PanelsOfASceneLeftBehindNoLongerListenToUserData()
+        {
+            FieldInfo field = typeof(ObjectEventControl).GetField("OnUpdataEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+            EngineHost.LoadScene("TitleScene");
+            Play("wait 2", "click RankingButton", "wait 1");
+            object[] title = { UnityEngine.Object.FindObjectOfType<PanelTitleMenu>(), UnityEngine.Object.FindObjectOfType<PanelUserHud>(), UnityEngine.Object.FindObjectOfType<RankingUI>() };
+            EngineHost.LoadScene("MainScene");
+            Play("wait 2");
+            object main = UnityEngine.Object.FindObjectOfType<PanelMainMenu>();
+            Delegate handlers = (Delegate)field.GetValue(ObjectEventControl.Instance);
+            Assert.DoesNotContain(handlers.GetInvocationList(), h => Array.IndexOf(title, h.Target) >= 0);
+            Assert.Contains(handlers.GetInvocationList(), h => h.Target == main);
+            EngineHost.LoadScene("TitleScene");
+            Play("wait 1");
+            handlers = (Delegate)field.GetValue(ObjectEventControl.Instance);
+            Assert.DoesNotContain(handlers.GetInvocationList(), h => h.Target == main);
         }
 
         [Theory]
@@ -149,6 +232,8 @@ namespace Tests
             Assert.True(second != null && second != first);
             Assert.True(second.gameObject.activeInHierarchy);
             Assert.Equal(UIAnchorName.CENTER, second.transform.parent.name);
+            Assert.True(ui.IsPanelOpen(credit));
+            Assert.Same(second, ui.ShowPanel(credit, UIAnchorName.CENTER));
         }
 
         [Theory]

@@ -46,8 +46,8 @@ namespace SyreVik.Ranking
 
         override protected void OnHide()
 		{
-			// Runs on every hide; ending by click also calls Callback just before hiding, so it
-			// then fires twice.
+			// Runs on every hide; ending by click calls Callback just before hiding and clears it,
+			// so it fires once.
 			if (Callback != null){ Callback(); }
 		}
 
@@ -67,6 +67,7 @@ namespace SyreVik.Ranking
 			if( m_NowIndex >= SpriteList.Count) 
 			{
 				if (Callback != null){ Callback(); }
+				Callback = null;
 
 				// Page 0 is drawn before hiding so the next show opens on the first page.
 				m_NowIndex = 0;

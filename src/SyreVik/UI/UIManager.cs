@@ -94,11 +94,8 @@ namespace SyreVik.UI
                 mPanels = new Dictionary<string, UIBasePanel>();                
             }
 
-            // The first registration wins; a later panel under the same name is not stored.
-            if(!mPanels.ContainsKey(panelName))
-            {
-                mPanels.Add(panelName, targetPanel);
-            }
+            // A panel rebuilt after the first was destroyed replaces it under the same name.
+            mPanels[panelName] = targetPanel;
         }
         
         /// <summary>
