@@ -31,24 +31,13 @@ namespace SyreVik.Framework
         }
 
         /// <summary>
-        /// Raises OnUpdataEvent. Handlers of destroyed objects (panels of a scene left behind)
-        /// are dropped instead of called.
+        /// Raises OnUpdataEvent. Its listeners remove themselves when they are destroyed.
         /// </summary>
         public void FireDataUpdateEvent(object inSender, object inData)
         {
-            if (OnUpdataEvent == null)
+            if (OnUpdataEvent != null)
             {
-                return;
-            }
-            foreach (Action<object, object> handler in OnUpdataEvent.GetInvocationList())
-            {
-                UnityEngine.Object owner = handler.Target as UnityEngine.Object;
-                if (!ReferenceEquals(owner, null) && owner == null)
-                {
-                    OnUpdataEvent -= handler;
-                    continue;
-                }
-                handler(inSender, inData);
+                OnUpdataEvent(inSender, inData);
             }
         }
     }
