@@ -123,10 +123,8 @@ public class Batter : MonoBehaviour
 
     public void SwapTexture(string inTextureName)
     {
-        string texFilePath = inTextureName;
-
         // Resources.Load returns null for a missing path, which clears the texture.
-        Texture2D tex = (Texture2D)Resources.Load(texFilePath, typeof(Texture2D));
+        Texture2D tex = (Texture2D)Resources.Load(inTextureName, typeof(Texture2D));
         if (TheRenderer != null && TheRenderer.sharedMaterial != null)
         {
             // Changing sharedMaterial affects every renderer that shares this material.

@@ -461,7 +461,7 @@ public class GameSceneEntryPoint : BaseEntryPoint
             int bonusPercent = PanelTimerBar.Percent;
             // Example: baseScore 71 with 40 percent time bonus gives (1 + 0.4) * 71 = 99.4,
             // truncated to 99.
-            int score2come = (int)((1 + bonusPercent / 100.0f) * (float)baseScore);
+            int score2come = (int)((1 + bonusPercent / 100.0f) * baseScore);
 
             Score += score2come;
             _result.Expertise = baseScore;

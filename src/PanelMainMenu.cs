@@ -41,8 +41,6 @@ public class PanelMainMenu : UIBasePanel
 			return;
 		FBPicture.gameObject.SetActive(true);
 
-		tk2dSprite picSprite = FBPicture.GetComponent<tk2dSprite>();
-
 		FBPicture.texture = tmp;
 		// The sprite is rebuilt after the texture swap so the new picture shows. The fixed scale
 		// is applied afterwards.

@@ -52,8 +52,6 @@ public class PanelTitleMenu : UIBasePanel
       return;
 
     FBPicture.gameObject.SetActive(true);
-    tk2dSprite s = FBPicture.GetComponent<tk2dSprite>();
-    Bounds id = s.GetBounds();
     // The texture must be set before ForceBuild so the sprite is rebuilt from the new picture.
     FBPicture.texture = tex;
     FBPicture.ForceBuild();
@@ -84,7 +82,7 @@ public class PanelTitleMenu : UIBasePanel
     }
     else
     {
-      FB.AppRequest("一球入魂 好遊戲不玩嗎", (string[])null, (System.Collections.Generic.List<object>)null, (string[])null, null, string.Empty, "一球入魂", delegate (FBResult inFBResule)
+      FB.AppRequest("一球入魂 好遊戲不玩嗎", null, null, null, null, string.Empty, "一球入魂", delegate (FBResult inFBResule)
       {
         Debug.Log("Request Err:" + inFBResule.Error);
         Debug.Log("Request Text:" + inFBResule.Text);

@@ -52,8 +52,6 @@ public class RankItem : MonoBehaviour
 			Texture2D tmp = GetRankDataTexture();
 			if(tmp!=null)
 			{
-				tk2dBaseSprite picSprite = m_Image.GetComponent<tk2dBaseSprite>();
-				Bounds bount = picSprite.GetBounds();
 				m_Image.texture = tmp;
 				m_Image.ForceBuild();
 				

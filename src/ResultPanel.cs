@@ -68,9 +68,7 @@ public class ResultPanel : UIBasePanel {
         string AppName = WelviraLocalization.Localize("APP_NAME");
         // The feed shows HighScore as {0}, not the score from the game just played.
         string msg = string.Format(WelviraLocalization.Localize("FB_FEED_MSG"), GameManager.GetFramework<UserManager>().HighScore);
-		string url = string.Empty;
-
-		url = "https://play.google.com/store/apps/details?id=com.syrevik.ProjectOneBall";
+		string url = "https://play.google.com/store/apps/details?id=com.syrevik.ProjectOneBall";
 
 		FB.Feed(string.Empty,url,AppName, AppName, msg, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
     }
