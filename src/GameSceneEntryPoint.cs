@@ -19,8 +19,8 @@ public class GameSceneEntryPoint : BaseEntryPoint
     /// </summary>
     private const float DefaultCountDownTime = 5f;
     /// <summary>
-    /// Upper bound of the accuracy score a strike can earn before the time bonus; the scoring below
-    /// hardcodes the same 1 to 100 range.
+    /// Upper bound of the accuracy score a strike can earn before the time bonus; the lowest is
+    /// DefaultMinGameScore.
     /// </summary>
     private const int DefaultMaxGameScore = 100;
     private const int DefaultMinGameScore = 1;
@@ -456,7 +456,7 @@ public class GameSceneEntryPoint : BaseEntryPoint
             // Example: distance 0.3 on radius 1 gives 0.7, so baseScore = 70 + 1 = 71; at the
             // centre it is 100, and on the edge or beyond it is 1.
             float distPercent = 1.0f - (_result.DistToCenter / _result.TargetRadius);
-            int baseScore = Mathf.Clamp((int)(distPercent * 100), 0, 99) + 1; //1~100
+            int baseScore = Mathf.Clamp((int)(distPercent * 100), 0, DefaultMaxGameScore - DefaultMinGameScore) + DefaultMinGameScore; //1~100
 
             int bonusPercent = PanelTimerBar.Percent;
             // Example: baseScore 71 with 40 percent time bonus gives (1 + 0.4) * 71 = 99.4,
