@@ -19,13 +19,13 @@ public class Batter : MonoBehaviour
     /// <summary>
     /// RandomBatterId adds 1 to the exclusive range, giving ids 1 to 35.
     /// </summary>
-    public static readonly int BattterCount = 35;
+    public static readonly int BatterCount = 35;
     
     public static int RandomBatterId
     {
         get
         {
-            return UnityEngine.Random.Range(0, BattterCount) + 1;
+            return UnityEngine.Random.Range(0, BatterCount) + 1;
         }
     }
     

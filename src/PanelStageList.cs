@@ -43,7 +43,7 @@ public class PanelStageList : UIBasePanel
 			{
 				item = Object.Instantiate(StageItemPrefab) as UIStageItemCell;
                 item.gameObject.SetActive(true);
-				item.OnItemClicked += OnStageItemClikced;
+				item.OnItemClicked += OnStageItemClicked;
                 item.transform.parent = ListContent.transform;
                 item.transform.localPosition = Vector3.zero;
                 mItems.Add(item);
@@ -56,7 +56,7 @@ public class PanelStageList : UIBasePanel
         UICommon.SortScrollableAreaGridItem(ListContent.transform, 0f, 60f);
 	}
 
-    void OnStageItemClikced(StageData data)
+    void OnStageItemClicked(StageData data)
     {
         Debug.Log(string.Format("stage {0} is Clicked",data.Index));
 		EntryPointHelper.SendEvent(EntryEvent.UI_GO_NEXT_SCENE,"GameScene");

@@ -88,13 +88,13 @@ public class PanelTimerBar : UIBasePanel
                 // quarter wide. Side borders shrink by the same factor; top and bottom stay.
                 float rate = Mathf.Clamp(CountDownTime / MaxCountdownTime,0f,1f);
 
-                Vector2 newDimention = MaxDimensions;
-                newDimention.x *= rate;
+                Vector2 newDimension = MaxDimensions;
+                newDimension.x *= rate;
 
                 float newLeft = MaxBordLeft * rate;
                 float newRight = MaxBordRight * rate;
 
-                TimeBar.dimensions = newDimention;
+                TimeBar.dimensions = newDimension;
                 TimeBar.SetBorder(newLeft, MaxBordButtom, newRight, MaxBordTop);
                 
             }

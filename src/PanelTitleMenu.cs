@@ -82,10 +82,10 @@ public class PanelTitleMenu : UIBasePanel
     }
     else
     {
-      FB.AppRequest("一球入魂 好遊戲不玩嗎", null, null, null, null, string.Empty, "一球入魂", delegate (FBResult inFBResule)
+      FB.AppRequest("一球入魂 好遊戲不玩嗎", null, null, null, null, string.Empty, "一球入魂", delegate (FBResult inFBResult)
       {
-        Debug.Log("Request Err:" + inFBResule.Error);
-        Debug.Log("Request Text:" + inFBResule.Text);
+        Debug.Log("Request Err:" + inFBResult.Error);
+        Debug.Log("Request Text:" + inFBResult.Text);
       });
     }
   }

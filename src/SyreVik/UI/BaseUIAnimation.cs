@@ -17,7 +17,7 @@ namespace SyreVik.UI
         /// The listener receives methodName as a message when the tween finishes; with none set,
         /// nothing is called back.
         /// </summary>
-        public void SetEventListenter(GameObject listener, string methodName)
+        public void SetEventListener(GameObject listener, string methodName)
         {
             mEventListener = listener;
             mEventMethodName = methodName;

@@ -133,7 +133,7 @@ namespace SyreVik.UI
 				BaseUIAnimation animation = UIAnimationCreator.Create( ShowAnimationType, AnimationTarget );
 				if( animation != null )
 				{
-					animation.SetEventListenter( this.gameObject, "ShowAnimationEnd" );
+					animation.SetEventListener( this.gameObject, "ShowAnimationEnd" );
 					animation.Play( ShowAnimationDuration );
 				}
 			}	
@@ -180,7 +180,7 @@ namespace SyreVik.UI
 				BaseUIAnimation animation = UIAnimationCreator.Create( HideAnimationType, AnimationTarget );
 				if( animation != null )
 				{
-					animation.SetEventListenter( this.gameObject, "HideAnimationEnd" );
+					animation.SetEventListener( this.gameObject, "HideAnimationEnd" );
 					animation.Play( HideAnimationDuration );
 				}
 			}

@@ -83,11 +83,11 @@ namespace SyreVik.UI
         }
 
         /// <summary>
-        /// Add Panel to contaner
+        /// Add Panel to container
         /// </summary>
         /// <param name="panelName">Panel name.</param>
         /// <param name="targetPanel">Target panel.</param> 
-        private void AddPanelToContaner(string panelName, UIBasePanel targetPanel)
+        private void AddPanelToContainer(string panelName, UIBasePanel targetPanel)
         {
             if(mPanels == null)
             {
@@ -125,7 +125,7 @@ namespace SyreVik.UI
                 // 指定された名前のパネルを生成する
                 targetPanel = UIPanelCreator.Create(panelName);
                 // パネルを生成するので、管理クラスへ登録する
-                AddPanelToContaner(panelName, targetPanel);			
+                AddPanelToContainer(panelName, targetPanel);			
 			}
 
 			return targetPanel;
