@@ -135,21 +135,21 @@ public class DynamicTextArea : MonoBehaviour
 			return false;
 		}
 
-		string[] theColorTokentsN = theColorValue.Split(new char[] { ',' });
-		if (theColorTokentsN.Length != 3)
+		string[] theRgbTokens = theColorValue.Split(new char[] { ',' });
+		if (theRgbTokens.Length != 3)
 		{
 			return false;
 		}
 
-		int theRNumber = 0;
-		int.TryParse(theColorTokentsN[0], out theRNumber);
-		theFontColor.r = theRNumber / 255.0f;
+		int theColorNumber = 0;
+		int.TryParse(theRgbTokens[0], out theColorNumber);
+		theFontColor.r = theColorNumber / 255.0f;
 
-		int.TryParse(theColorTokentsN[1], out theRNumber);
-		theFontColor.g = theRNumber / 255.0f;
+		int.TryParse(theRgbTokens[1], out theColorNumber);
+		theFontColor.g = theColorNumber / 255.0f;
 
-		int.TryParse(theColorTokentsN[2], out theRNumber);
-		theFontColor.b = theRNumber / 255.0f;
+		int.TryParse(theRgbTokens[2], out theColorNumber);
+		theFontColor.b = theColorNumber / 255.0f;
              
 		return true;
 	}

@@ -35,13 +35,13 @@ public class PanelMainMenu : UIBasePanel
 	
 	void RefreshUIInfo ()
 	{
-		Texture2D tmp = GameManager.GetFramework<UserManager>().FBPicture;
+		Texture2D picture = GameManager.GetFramework<UserManager>().FBPicture;
 		// With no picture yet, FBPicture is left exactly as it was.
-		if(tmp == null)
+		if(picture == null)
 			return;
 		FBPicture.gameObject.SetActive(true);
 
-		FBPicture.texture = tmp;
+		FBPicture.texture = picture;
 		// The sprite is rebuilt after the texture swap so the new picture shows. The fixed scale
 		// is applied afterwards.
 		FBPicture.ForceBuild();
@@ -78,10 +78,10 @@ public class PanelMainMenu : UIBasePanel
             });
         }
         else
-            FB.AppRequest("一球入魂 好遊戲不玩嗎", null, null, null, null, string.Empty, "一球入魂", inFBResule =>
+            FB.AppRequest("一球入魂 好遊戲不玩嗎", null, null, null, null, string.Empty, "一球入魂", inFBResult =>
             {
-                Debug.Log("Request Err:" + inFBResule.Error);
-                Debug.Log("Request Text:" + inFBResule.Text);
+                Debug.Log("Request Err:" + inFBResult.Error);
+                Debug.Log("Request Text:" + inFBResult.Text);
             });
 	}
 	

@@ -49,10 +49,10 @@ public class RankItem : MonoBehaviour
 
 			// The RankData image takes priority over the cached picture. Without either, the
 			// previous texture stays on a reused item.
-			Texture2D tmp = GetRankDataTexture();
-			if(tmp!=null)
+			Texture2D picture = GetRankDataTexture();
+			if(picture!=null)
 			{
-				m_Image.texture = tmp;
+				m_Image.texture = picture;
 				m_Image.ForceBuild();
 				
 				m_Image.transform.localScale = new Vector3(1.2f,1.2f,1.2f);

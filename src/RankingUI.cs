@@ -93,7 +93,7 @@ public class RankingUI : UIBasePanel {
 		ObjectEventControl.Instance.OnUpdataEvent -= OnUserUpdataEvent;
 	}
 
-	void OnUserUpdataEvent(object arg1, object arg2)
+	void OnUserUpdataEvent(object inSender, object inData)
 	{
 		m_IsDataUpdated = true;
 	}
@@ -106,20 +106,20 @@ public class RankingUI : UIBasePanel {
 	public void RefleshAllImage()
 	{
 		UserRankItem.RefleshAllImage();
-		foreach(RankItem def in RankItemList)
+		foreach(RankItem rankItem in RankItemList)
 		{
-			def.RefleshAllImage();
+			rankItem.RefleshAllImage();
 		}
 	}
 
 	void RefreshItem()
 	{
-		foreach(RankItem fd  in RankItemList)
+		foreach(RankItem rankItem  in RankItemList)
 		{
 			// Destroy is deferred until the end of the frame, so items are unparented first to
 			// keep them out of the grid sort below.
-			fd.transform.parent = null;
-			Destroy(fd.gameObject);
+			rankItem.transform.parent = null;
+			Destroy(rankItem.gameObject);
 		}
 
 		RankItemList.Clear();
@@ -133,14 +133,14 @@ public class RankingUI : UIBasePanel {
 
 		foreach(RankData item in rankDataList)
 		{
-			RankItem tmp = Object.Instantiate(RankItemPrefab) as RankItem;
-			tmp.gameObject.SetActive(true);
+			RankItem rankItem = Object.Instantiate(RankItemPrefab) as RankItem;
+			rankItem.gameObject.SetActive(true);
 			
-			tmp.RankData = item;
+			rankItem.RankData = item;
 
-			tmp.transform.parent = ListContent.transform;
-			tmp.transform.localPosition = Vector3.zero;
-			RankItemList.Add(tmp);
+			rankItem.transform.parent = ListContent.transform;
+			rankItem.transform.localPosition = Vector3.zero;
+			RankItemList.Add(rankItem);
 		}
 		UICommon.SortScrollableAreaGridItem(ListContent.transform,0,5);
 
@@ -153,11 +153,11 @@ public class RankingUI : UIBasePanel {
 		{
 			// The user's friends-list rank comes from the matching FB id. It stays 0, and hidden,
 			// when the user is absent.
-			foreach(RankData rankITemp in rankDataList)
+			foreach(RankData rankData in rankDataList)
 			{
-				if(rankITemp.FB == FB.UserId)
+				if(rankData.FB == FB.UserId)
 				{
-					UserRankItem.RankData.Rank = rankITemp.Rank;
+					UserRankItem.RankData.Rank = rankData.Rank;
 					break;
 				}
 			}

@@ -516,7 +516,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
                     if (IsLoop) {
                         tk2dUIManager.Instance.OnInputUpdate += LoopToFirstUpdate;
                         // When looping, the target is one page beyond the last, where the cloned
-                        // first page sits (placed at mY by SendPageChangedEvent);
+                        // first page sits (placed at mContentWidth by SendPageChangedEvent);
                         // LoopToFirstUpdate then jumps to page 1.
                         mDestPosX = PageCount*640f;
                     }
@@ -590,23 +590,23 @@ public class tk2dUIScrollablePage : MonoBehaviour
 
     private List<tk2dUILayout> mContents = new List<tk2dUILayout>();
 
-    private float mY = 0;
+    private float mContentWidth = 0;
 
     /// <summary>
-    /// Pages are laid side by side along x, each starting where the previous one ends; mY is the
-    /// running total width.
+    /// Pages are laid side by side along x, each starting where the previous one ends;
+    /// mContentWidth is the running total width.
     /// </summary>
     public void AddContent(tk2dUILayout content)
     {
         Vector3 pos = content.transform.localPosition;
         content.transform.parent = contentContainer.transform;
-        content.transform.localPosition = new Vector3(mY, 0, pos.z);
+        content.transform.localPosition = new Vector3(mContentWidth, 0, pos.z);
         // PageCount counts added pages, while the snap maths assumes each page is 640 wide
         // whatever its measured bounds.
         PageCount++;
-        mY += (content.GetMaxBounds() - content.GetMinBounds()).x;
+        mContentWidth += (content.GetMaxBounds() - content.GetMinBounds()).x;
         // The small buffer keeps contentLength just above the summed page widths.
-        ContentLength = mY + mbuffer;
+        ContentLength = mContentWidth + mbuffer;
         mContents.Add(content);
     }
 
@@ -667,8 +667,8 @@ public class tk2dUIScrollablePage : MonoBehaviour
                     mTempFirstItem = Instantiate(firstItem) as tk2dUILayout;
                     mTempFirstItem.transform.parent = contentContainer.transform;
                     // The clone of the first page is placed right after the last page, at the
-                    // total width mY.
-                    mTempFirstItem.transform.localPosition = new Vector3(mY, 0, firstItem.transform.localPosition.z);
+                    // total width mContentWidth.
+                    mTempFirstItem.transform.localPosition = new Vector3(mContentWidth, 0, firstItem.transform.localPosition.z);
                 }
                 else
                 {
